@@ -159,9 +159,9 @@ namespace Sellerix.EnumerableExtensions
 
                 // Each child has already passed the predicate inside the recursive call, so the
                 // predicate runs more than once per descendant and should have no side effects. A
-                // null result from the selector throws here, so leaves must return an empty
-                // sequence. The nodes must not form a cycle, or recursion never ends.
-                foreach (TNode child in SelectRecursive(selector(item), selector, predicate))
+                // null result from the selector counts as no children. The nodes must not form a
+                // cycle, or recursion never ends.
+                foreach (TNode child in SelectRecursive(selector(item).EmptyIfNull(), selector, predicate))
                 {
                     if (predicate == default || predicate(child))
                     {
@@ -185,8 +185,8 @@ namespace Sellerix.EnumerableExtensions
             }
 
             // The selector's result is read once into an array, so it is enumerated only one time
-            // per node.
-            TNode[] results = selector(source).ToArray();
+            // per node. A null result counts as no children.
+            TNode[] results = selector(source)?.ToArray();
             if (results.IsNullOrEmpty())
             {
                 yield break;

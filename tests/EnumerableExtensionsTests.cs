@@ -99,6 +99,7 @@ namespace EnumerableExtensions.Tests
             var roots = new[] { Tree(), new Node("e") };
             Assert.Equal("abcde", Names(roots.SelectRecursive(node => node.Children)));
             Assert.Equal("acde", Names(roots.SelectRecursive(node => node.Children, node => node.Name != "b")));
+            Assert.Equal("ab", Names(new[] { new Node("a", new Node("b", null)) }.SelectRecursive(node => node.Children)));
         }
 
         [Fact]
@@ -106,6 +107,7 @@ namespace EnumerableExtensions.Tests
         {
             Assert.Equal("abcd", Names(Tree().SelectRecursive(node => node.Children)));
             Assert.Equal("bcd", Names(Tree().SelectRecursive(node => node.Children, node => node.Name != "a")));
+            Assert.Equal("ab", Names(new Node("a", new Node("b", null)).SelectRecursive(node => node.Children)));
         }
 
         [Fact]
