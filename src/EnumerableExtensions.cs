@@ -136,9 +136,7 @@ namespace Sellerix.EnumerableExtensions
             // The items are copied, so the source stays unchanged. List.Sort is not stable, so
             // equal keys may change order. A null key throws when it is compared.
             var list = collection.ToList();
-            Comparison<T> inner = (x, y) => func(x)
-                .CompareTo(func(y));
-            list.Sort(inner);
+            list.Sort((x, y) => func(x).CompareTo(func(y)));
             return list;
         }
         
